@@ -27,7 +27,7 @@ namespace BriteTro
                 aux = entrada.Substring(entrada.IndexOf(campo));
                 aux.Substring(aux.IndexOf(finalizador));
                 // Example: entrada "a=12;" with campo "a" and finalizador ";" gives start 0+1+1=2,
-                // length 3-0-1-1=1, so the result is "2".
+                // length 4-0-1-1=2, so the result is "12".
                 return entrada.Substring(entrada.IndexOf(campo) + campo.Length + 1, aux.IndexOf(finalizador) - aux.IndexOf(campo) - campo.Length - 1);
             }
         }

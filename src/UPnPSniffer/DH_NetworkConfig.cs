@@ -14,10 +14,10 @@ namespace UPnPSniffer
         //Variaveis globais
         private const byte ENABLE_DHCP = 0x02;
         /// <summary>
-        /// Bit mask values matching the literals used on bValid: 0x02 sets bit 1, 0xFB clears bit
-        /// 2.
+        /// Bit mask values matching the literals used on bValid: 0x02 sets bit 1, 0xFD clears bit
+        /// 1.
         /// </summary>
-        private const byte DISABLE_DHCP = 0xFB;
+        private const byte DISABLE_DHCP = 0xFD;
 
         //Variaveis globais privadas
         private SDK.fDisConnect g_cbDisconnectEvent;
@@ -141,15 +141,15 @@ namespace UPnPSniffer
                     newNetCfg.stEtherNet[0].sDevIPMask = byteDevIpMask;
                     newNetCfg.stEtherNet[0].sGatewayIP = byteDevGate;
 
-                    // A mode of 1 sets bit 1 of bValid; any other value clears bit 2. Other bits
-                    // are kept, e.g. 0x05 with mode 1 gives 0x07, and 0x07 otherwise gives 0x03.
+                    // A mode of 1 sets bit 1 of bValid; any other value clears it. Other bits are
+                    // kept, e.g. 0x05 with mode 1 gives 0x07, and 0x07 otherwise gives 0x05.
                     if (prNewDhcpMode == 1)
                     {
                         prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid | 0x02);
                     }
                     else
                     {
-                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid & 0xFB);
+                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid & 0xFD);
                     }
 
                     newNetCfg.stEtherNet[0].bValid = prNewDhcpMode;

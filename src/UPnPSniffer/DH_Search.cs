@@ -13,7 +13,7 @@ namespace UPnPSniffer
         /// </summary>
         private const int SEARCH_TIME = 7000;
         private const byte ENABLE_DHCP = 0x2;
-        private const byte DISABLE_DHCP = 0xFB;
+        private const byte DISABLE_DHCP = 0xFD;
         #endregion /Constants
 
         #region Class Variables
