@@ -8,6 +8,7 @@
  * Lines starting with '#' are kept as they are. The structs mirror SDK.cs field for field as Mono
  * marshals them (a managed bool is 4 bytes).
  */
+#include <errno.h>
 #include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -179,7 +180,9 @@ BOOL CLIENT_SearchDevices(char *szBuf, int nBufLen, int *pRetLen, unsigned int d
     device devices[MAX_LINES];
     struct timespec wait = { dwSearchTime / 1000, (dwSearchTime % 1000) * 1000000L };
     int n, written = 0;
-    nanosleep(&wait, NULL);
+    /* Mono's signals interrupt the wait; it goes on for the time left */
+    while (nanosleep(&wait, &wait) == -1 && errno == EINTR)
+        ;
     n = load(devices);
     for (int i = 0; i < n && (written + 1) * (int)sizeof(DEVICE_NET_INFO_EX) <= nBufLen; i++, written++)
         to_search_record(&devices[i], (DEVICE_NET_INFO_EX *)szBuf + written);
