@@ -164,17 +164,17 @@ namespace BriteTro
 
         public static bool PingCamera(string host)
         {
-            Uri uri = new Uri("http://" + host);
             string hostname = null;
-
-            hostname = string.Format("{0}", uri.Host);
-
             Ping pinger = new Ping();
 
             try
             {
-                // Timeout is 1000 ms. Exceptions such as an unresolvable name count as
-                // unreachable.
+                Uri uri = new Uri("http://" + host);
+
+                hostname = string.Format("{0}", uri.Host);
+
+                // Timeout is 1000 ms. Exceptions such as an unresolvable name, or a host that
+                // doesn't form a URL, count as unreachable.
                 PingReply reply = pinger.Send(hostname, 1000);
                 if (reply.Status == IPStatus.Success)
                     return true;
@@ -184,6 +184,10 @@ namespace BriteTro
             catch
             {
                 return false;
+            }
+            finally
+            {
+                pinger.Dispose();
             }
         }
 

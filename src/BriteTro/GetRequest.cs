@@ -10,15 +10,16 @@ namespace BriteTro
         public string GetFunction(string url, string user, string password)
         {
             System.Net.WebRequest req;
+            System.Net.WebResponse resp = null;
             System.IO.Stream stream;
             string credentials;
             System.IO.StreamReader sr;
             string retorno;
-            // The second argument (dontEscape) leaves the URL unescaped, so the command text is
-            // sent exactly as given.
-            Uri uri = new Uri(url, true);
             try
             {
+                // The second argument (dontEscape) leaves the URL unescaped, so the command text is
+                // sent exactly as given.
+                Uri uri = new Uri(url, true);
                 req = System.Net.WebRequest.Create(uri);
                 req.Method = "GET";
                 // The Basic header is added directly rather than waiting for a 401 challenge. The
@@ -27,7 +28,8 @@ namespace BriteTro
 
                 req.Headers.Add("Authorization", "Basic " + credentials);
                 req.Timeout = 5000;
-                stream = req.GetResponse().GetResponseStream();
+                resp = req.GetResponse();
+                stream = resp.GetResponseStream();
                 sr = new System.IO.StreamReader(stream);
                 retorno = sr.ReadToEnd();
                 sr.Close();
@@ -35,9 +37,15 @@ namespace BriteTro
             }
             catch
             {
-                // Every failure, including an HTTP error status, becomes this marker, which
-                // parserResposta passes through unchanged.
+                // Every failure, including an HTTP error status or a host that doesn't form a URL,
+                // becomes this marker, which parserResposta passes through unchanged.
                 retorno = "ErroConexao";
+            }
+            finally
+            {
+                // Closing the response also frees the connection when reading the body failed.
+                if (resp != null)
+                    resp.Close();
             }
             return retorno;
         }

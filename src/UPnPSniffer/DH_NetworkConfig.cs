@@ -68,7 +68,7 @@ namespace UPnPSniffer
                 //Faz login para pegar a id e fazer chamadas de handles
                 nIloginID = SDK.CLIENT_Login(prDevIp, prTcpPort, prUser, prPass, out deviceInfo, out error);
                 // A login ID of zero means failure; prNetworkData is then left as the caller
-                // passed it.
+                // passed it, as it is when the read below fails.
                 if (nIloginID != 0)
                 {
                     //Aloca informação para receber buffer da configuração de rede
@@ -78,10 +78,12 @@ namespace UPnPSniffer
                     nOutNetBufferSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG));
 
                     //Obtem buffer para dados de rede
-                    SDK.CLIENT_GetDevConfig(nIloginID, (uint)SDK.CONFIG_COMMAND.DH_DEV_NETCFG, 0, lpNetConfig, nOutNetBufferSize, ref lpBytesReturned, 1500);
+                    bResult = SDK.CLIENT_GetDevConfig(nIloginID, (uint)SDK.CONFIG_COMMAND.DH_DEV_NETCFG, 0, lpNetConfig, nOutNetBufferSize, ref lpBytesReturned, 1500);
 
                     //Converte dados recevidos para a estrutura informada
-                    prNetworkData = (SDK.DHDEV_NET_CFG)Marshal.PtrToStructure(lpNetConfig, typeof(SDK.DHDEV_NET_CFG));
+                    if (bResult)
+                        prNetworkData = (SDK.DHDEV_NET_CFG)Marshal.PtrToStructure(lpNetConfig, typeof(SDK.DHDEV_NET_CFG));
+                    Marshal.FreeHGlobal(lpNetConfig);
                 }
                 // Cleanup runs whether or not login succeeded, but only when init succeeded.
                 sdkControl.ExitSDK();
@@ -99,7 +101,8 @@ namespace UPnPSniffer
 
             SDK.NET_DEVICEINFO deviceInfo = new SDK.NET_DEVICEINFO();
             SDK.DHDEV_NET_CFG newNetCfg = new SDK.DHDEV_NET_CFG();
-            SDK.fDisConnect callBackHandle = new SDK.fDisConnect(CallBackDisconnectDevice);
+            // Also kept in the field, for the same reason as in GetDeviceNetworkConfig.
+            SDK.fDisConnect callBackHandle = this.g_cbDisconnectEvent = new SDK.fDisConnect(CallBackDisconnectDevice);
 
             IntPtr newCfg = IntPtr.Zero;
             uint nOutNetBufferSize = 0;
@@ -169,6 +172,7 @@ namespace UPnPSniffer
                     {
                         g_console.WriteInConsole(e.ToString());
                     }
+                    Marshal.FreeHGlobal(newCfg);
                 }
                 // Short pause before cleanup, giving the SDK time after the set call.
                 Thread.Sleep(100);

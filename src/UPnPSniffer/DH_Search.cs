@@ -212,9 +212,9 @@ namespace UPnPSniffer
 
                     if (outSure || mayBeOut)
                     {
-                        // When both prefixes cut the octet at the same bit, the device is treated
-                        // as inside without comparing that octet.
-                        if (myNetmask % 8 == deviceNetmask % 8)
+                        // When the longer prefix ends on an octet boundary, the whole octets
+                        // compared above already cover both prefixes and there is no partial octet.
+                        if (finalNetmask % 8 == 0)
                         {
                             outsideIp = false;
                         }
@@ -225,16 +225,17 @@ namespace UPnPSniffer
 
                             myMaskRest = myNetmask % 8;
                             deviceMaskRest = deviceNetmask % 8;
-                            bigMaskRest = Math.Max(myMaskRest, deviceMaskRest);
+                            bigMaskRest = (myNetmask > deviceNetmask) ? myMaskRest : deviceMaskRest;
                             bigMaskRest = 8 - bigMaskRest;
                             // limit is the largest value that fits in the host bits of the partial
                             // octet, using the longer prefix. For example, with prefixes /19 and
-                            // /16, the remainders are 3 and 0, so 8 - 3 = 5 and limit = 31. Both
-                            // addresses must have that octet at or below 31 to count as inside.
+                            // /16, the remainder of /19 is 3, so 8 - 3 = 5 and limit = 31. Both
+                            // addresses must have that octet equal above those bits to count as
+                            // inside, as 32 and 40 do, and 32 and 64 do not.
                             limit = (int)(Math.Pow(2, bigMaskRest) - 1);
                             myHex = int.Parse(myIp[lastDecimal]);
                             deviceHex = int.Parse(deviceIp[lastDecimal]);
-                            if (myHex <= limit && deviceHex <= limit)
+                            if ((myHex & ~limit) == (deviceHex & ~limit))
                                 outsideIp = false;
                             else
                                 outsideIp = true;

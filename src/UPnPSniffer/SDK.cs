@@ -100,8 +100,9 @@ namespace UPnPSniffer
         {
             public int dwSize;
             public int nIpNum;
+            // The IP strings one after another; flat, since a byte[,] can't be marshalled by value
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 640)]
-            public byte[,] s;
+            public byte[] s;
         }
 
         /// <summary>

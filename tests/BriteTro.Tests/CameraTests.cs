@@ -64,9 +64,10 @@ public class CameraTests : IDisposable
     }
 
     [Fact]
-    public void SetFunction_WithWrongPasswordGivesErroConexaoAndChangesNothing()
+    public void SetFunction_WithWrongPasswordOrNoHostGivesErroConexaoAndChangesNothing()
     {
         Assert.Equal("ErroConexao\r\n", GetRequest.SetFunction(g_host, "admin", "errada", "&Encode[0].MainFormat[0].Video.FPS=12"));
+        Assert.Equal("ErroConexao\r\n", GetRequest.SetFunction("", "admin", "admin", "&Encode[0].MainFormat[0].Video.FPS=12"));
         Assert.Equal(MAIN_VIDEO, Functions.VideoInfoData(g_host, "admin", "admin", 0));
     }
 }

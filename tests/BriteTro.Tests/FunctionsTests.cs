@@ -8,11 +8,12 @@ using Xunit;
 public class FunctionsTests
 {
     [Fact]
-    public void PingCamera_ReachesLoopbackButNotAnUnresolvableName()
+    public void PingCamera_ReachesLoopbackButNotAnUnresolvableNameOrEmptyHost()
     {
         Assert.True(Functions.PingCamera("127.0.0.1:8080"));
         // A label over 63 characters can't be put in a DNS query, so no query leaves the machine
         Assert.False(Functions.PingCamera(new string('x', 64) + ".invalid"));
+        Assert.False(Functions.PingCamera(""));
     }
 
     [Fact]

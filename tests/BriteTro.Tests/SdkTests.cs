@@ -38,17 +38,32 @@ public class SdkTests : IDisposable
         return networkData;
     }
 
+    private string[] Search(string prMyIp, string prMyMask)
+    {
+        List<SDK.DEVICE_NET_INFO_EX> deviceList;
+        new DH_Search(ref g_console).BeginSearch(prMyIp, prMyMask, out deviceList);
+        return deviceList.ConvertAll(d => Common.ByteArrayToString(d.szIP) + " " + d.outOfRange).ToArray();
+    }
+
     [Fact]
     public void BeginSearch_DropsDuplicateAndMarksDeviceOutsideLocalNet()
     {
         File.AppendAllLines(g_devices, new[] {
             CAMERA,
             "127.0.0.12 255.255.240.0 127.0.0.1 02:00:00:00:00:12 CAM-PTZ 37777 admin admin 0x05",
-            "127.0.1.20 255.255.255.0 127.0.1.1 02:00:00:00:01:20 NVR-4CH 37777 admin admin 0x05" });
-        List<SDK.DEVICE_NET_INFO_EX> deviceList;
-        new DH_Search(ref g_console).BeginSearch("127.0.0.1", "255.255.255.0", out deviceList);
-        Assert.Equal(new[] { "127.0.0.10 False", "127.0.0.12 False", "127.0.1.20 True" },
-            deviceList.ConvertAll(d => Common.ByteArrayToString(d.szIP) + " " + d.outOfRange));
+            "127.0.1.20 255.255.255.0 127.0.1.1 02:00:00:00:01:20 NVR-4CH 37777 admin admin 0x05",
+            // Same /26 as the local IP 127.0.0.70, though both host values pass 63
+            "127.0.0.80 255.255.255.192 127.0.0.65 02:00:00:00:00:80 CAM-DOME 37777 admin admin 0x05",
+            // Its shorter /20 ends in the third octet, already compared for the local /24
+            "127.0.0.40 255.255.240.0 127.0.0.1 02:00:00:00:00:40 CAM-MINI 37777 admin admin 0x05" });
+        Assert.Equal(new[] { "127.0.0.10 False", "127.0.0.12 False", "127.0.1.20 True", "127.0.0.80 False", "127.0.0.40 False" },
+            Search("127.0.0.70", "255.255.255.0"));
+
+        // Both on /19: the third octet's network bits decide
+        File.WriteAllLines(g_devices, new[] {
+            "127.0.40.6 255.255.224.0 127.0.32.1 02:00:00:00:40:06 CAM-MINI 37777 admin admin 0x05",
+            "127.0.64.6 255.255.224.0 127.0.64.1 02:00:00:00:64:06 CAM-FISH 37777 admin admin 0x05" });
+        Assert.Equal(new[] { "127.0.40.6 False", "127.0.64.6 True" }, Search("127.0.32.1", "255.255.224.0"));
     }
 
     [Fact]
