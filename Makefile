@@ -13,8 +13,9 @@ stubs/libdhnetsdk.so: stubs/dhnetsdk.c
 build: stubs/libdhnetsdk.so
 	dotnet build tests/BriteTro.Tests
 
+# -noreset: Mono's WinForms opens the display twice, and a reset between the two drops the second
 test: build
-	xvfb-run -a mono $(PACKAGES)xunit.runner.console/2.9.3/tools/net48/xunit.console.exe $(TESTS)/BriteTro.Tests.dll
+	xvfb-run -a -s "-screen 0 1280x1024x24 -noreset" mono $(PACKAGES)xunit.runner.console/2.9.3/tools/net48/xunit.console.exe $(TESTS)/BriteTro.Tests.dll
 
 # Plays the devices on a scratch copy of stubs/devices.txt and a camera at 127.0.0.1:8080 (admin/admin)
 run: build
