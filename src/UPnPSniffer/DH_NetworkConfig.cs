@@ -14,8 +14,7 @@ namespace UPnPSniffer
         //Variaveis globais
         private const byte ENABLE_DHCP = 0x02;
         /// <summary>
-        /// Bit mask values matching the literals used on bValid: 0x02 sets bit 1, 0xFD clears bit
-        /// 1.
+        /// Bit masks for bValid: ENABLE_DHCP sets bit 1, DISABLE_DHCP clears bit 1.
         /// </summary>
         private const byte DISABLE_DHCP = 0xFD;
 
@@ -148,11 +147,11 @@ namespace UPnPSniffer
                     // kept, e.g. 0x05 with mode 1 gives 0x07, and 0x07 otherwise gives 0x05.
                     if (prNewDhcpMode == 1)
                     {
-                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid | 0x02);
+                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid | ENABLE_DHCP);
                     }
                     else
                     {
-                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid & 0xFD);
+                        prNewDhcpMode = (byte)(prNetworkData.stEtherNet[0].bValid & DISABLE_DHCP);
                     }
 
                     newNetCfg.stEtherNet[0].bValid = prNewDhcpMode;
