@@ -33,9 +33,6 @@ namespace UPnPSniffer
         public DH_NetworkConfig(ref ClassConsole prConsoleReference)
         {
             //Vincula instancia da classe para realizar chamadas nas outras classes
-            this.g_console = new ClassConsole();
-            // This assignment replaces the console created on the line above, so the shared
-            // console passed in is the one written to.
             g_console = prConsoleReference;
         }
 
@@ -54,7 +51,7 @@ namespace UPnPSniffer
             uint nOutNetBufferSize = 0;
             uint lpBytesReturned = 0;
             int error = 0;
-            int nIloginID = 0;
+            int nLoginId = 0;
             bool bResult = false;
 
             // Kept in a field so the delegate stays reachable while native code may still call it;
@@ -65,19 +62,19 @@ namespace UPnPSniffer
             if (bResult)
             {
                 //Faz login para pegar a id e fazer chamadas de handles
-                nIloginID = SDK.CLIENT_Login(prDevIp, prTcpPort, prUser, prPass, out deviceInfo, out error);
+                nLoginId = SDK.CLIENT_Login(prDevIp, prTcpPort, prUser, prPass, out deviceInfo, out error);
                 // A login ID of zero means failure; prNetworkData is then left as the caller
                 // passed it, as it is when the read below fails.
-                if (nIloginID != 0)
+                if (nLoginId != 0)
                 {
                     //Aloca informação para receber buffer da configuração de rede
-                    lpNetConfig = System.Runtime.InteropServices.Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG)));
+                    lpNetConfig = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG)));
                     // The size handed to the SDK must equal the marshalled size of DHDEV_NET_CFG,
                     // or the native side would write past or short of the buffer.
-                    nOutNetBufferSize = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG));
+                    nOutNetBufferSize = (uint)Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG));
 
                     //Obtem buffer para dados de rede
-                    bResult = SDK.CLIENT_GetDevConfig(nIloginID, (uint)SDK.CONFIG_COMMAND.DH_DEV_NETCFG, 0, lpNetConfig, nOutNetBufferSize, ref lpBytesReturned, 1500);
+                    bResult = SDK.CLIENT_GetDevConfig(nLoginId, (uint)SDK.CONFIG_COMMAND.DH_DEV_NETCFG, 0, lpNetConfig, nOutNetBufferSize, ref lpBytesReturned, 1500);
 
                     //Converte dados recevidos para a estrutura informada
                     if (bResult)
@@ -156,13 +153,13 @@ namespace UPnPSniffer
 
                     newNetCfg.stEtherNet[0].bValid = prNewDhcpMode;
 
-                    // Sized from the boxed new struct; this equals the size passed to the SDK on
+                    // Sized from the new struct; this equals the size passed to the SDK on
                     // the next lines, since both are DHDEV_NET_CFG.
-                    newCfg = Marshal.AllocHGlobal(Marshal.SizeOf((object)newNetCfg));
+                    newCfg = Marshal.AllocHGlobal(Marshal.SizeOf(newNetCfg));
                     try
                     {
                         // fDeleteOld is true on a buffer AllocHGlobal just returned.
-                        Marshal.StructureToPtr((object)newNetCfg, newCfg, true);
+                        Marshal.StructureToPtr(newNetCfg, newCfg, true);
                         nOutNetBufferSize = (uint)Marshal.SizeOf(typeof(SDK.DHDEV_NET_CFG));
 
                         retValue = SDK.CLIENT_SetDevConfig(nLoginId, (uint)SDK.CONFIG_COMMAND.DH_DEV_NETCFG, 0, newCfg, nOutNetBufferSize, 1500);
