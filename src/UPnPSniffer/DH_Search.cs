@@ -38,7 +38,7 @@ namespace UPnPSniffer
 
         public void BeginSearch(string prMyIp, string prMyMask, out List<SDK.DEVICE_NET_INFO_EX> prDeviceList)
         {
-            DH_SDKControl startThis = new DH_SDKControl(g_userData);
+            DH_SDKControl sdkControl = new DH_SDKControl(g_userData);
 
             bool bRetVal, bSearchSuccess;
             bRetVal = bSearchSuccess = false;
@@ -48,7 +48,7 @@ namespace UPnPSniffer
             // while the native SDK still holds pointers to them for callbacks.
             cbSearchDevices = CallBackSearchDevice;
 
-            bRetVal = startThis.InitSDK(cbDisConnect);
+            bRetVal = sdkControl.InitSDK(cbDisConnect);
             if (bRetVal)
             {
                 // A fresh list is created for every search, so results from earlier calls are not
@@ -63,7 +63,7 @@ namespace UPnPSniffer
                     FindOutOfRange(prMyIp, prMyMask, ref g_deviceList);
                 }
                 // ExitSDK runs whether or not the search succeeded, once InitSDK has succeeded.
-                startThis.ExitSDK();
+                sdkControl.ExitSDK();
                 g_console.WriteInConsole("ExitSDK() Date:" + DateTime.UtcNow.Millisecond);
             }
             else
@@ -95,7 +95,7 @@ namespace UPnPSniffer
                 // call waits.
                 iLSearchHandle = DahuaStartSearchDevicesSDK(prCallBackSearchFx, prPUserData, prSzLocalIp);
                 bRetVal = DahuaSearchDevices(pSzBuf, iNBufLen, ref iPRetLen, prDwSearchTime, prSzLocalIp);
-                DahuaStopSearchDevices((int)iLSearchHandle);
+                DahuaStopSearchDevices(iLSearchHandle);
             }
             catch (Exception ex)
             {
@@ -201,9 +201,9 @@ namespace UPnPSniffer
                     // These flags are set when a prefix ends partway through an octet. Only then
                     // is the partial octet checked below.
                     if (myNetmask % 8 != 0)
-                        deviceMaskDotted = true;
-                    if (deviceNetmask % 8 != 0)
                         myMaskDotted = true;
+                    if (deviceNetmask % 8 != 0)
+                        deviceMaskDotted = true;
 
                     if (deviceMaskDotted && myMaskDotted)
                         outSure = true;
@@ -220,7 +220,7 @@ namespace UPnPSniffer
                         }
                         else
                         {
-                            int myMaskRest, deviceMaskRest, bigMaskRest, myHex, deviceHex, limit;
+                            int myMaskRest, deviceMaskRest, bigMaskRest, myOctet, deviceOctet, limit;
                             myMaskRest = deviceMaskRest = bigMaskRest = limit = 0;
 
                             myMaskRest = myNetmask % 8;
@@ -233,9 +233,9 @@ namespace UPnPSniffer
                             // addresses must have that octet equal above those bits to count as
                             // inside, as 32 and 40 do, and 32 and 64 do not.
                             limit = (int)(Math.Pow(2, bigMaskRest) - 1);
-                            myHex = int.Parse(myIp[lastDecimal]);
-                            deviceHex = int.Parse(deviceIp[lastDecimal]);
-                            if ((myHex & ~limit) == (deviceHex & ~limit))
+                            myOctet = int.Parse(myIp[lastDecimal]);
+                            deviceOctet = int.Parse(deviceIp[lastDecimal]);
+                            if ((myOctet & ~limit) == (deviceOctet & ~limit))
                                 outsideIp = false;
                             else
                                 outsideIp = true;
@@ -249,16 +249,16 @@ namespace UPnPSniffer
                 {
                     // DEVICE_NET_INFO_EX is read from the list as a copy. The changed copy has to
                     // be stored back, or the flag is lost.
-                    SDK.DEVICE_NET_INFO_EX lvPw = prDeviceList[i];
-                    lvPw.outOfRange = true;
-                    prDeviceList[i] = lvPw;
+                    SDK.DEVICE_NET_INFO_EX device = prDeviceList[i];
+                    device.outOfRange = true;
+                    prDeviceList[i] = device;
                     g_console.WriteInConsole(Encoding.Default.GetString(prDeviceList[i].szIP).TrimEnd('\0'));
                 }
                 else
                 {
-                    SDK.DEVICE_NET_INFO_EX lvPw = prDeviceList[i];
-                    lvPw.outOfRange = false;
-                    prDeviceList[i] = lvPw;
+                    SDK.DEVICE_NET_INFO_EX device = prDeviceList[i];
+                    device.outOfRange = false;
+                    prDeviceList[i] = device;
                 }
             }
         }
@@ -307,8 +307,7 @@ namespace UPnPSniffer
 
         private void CallBackSearchDevice(ref SDK.DEVICE_NET_INFO_EX pDevNetInfo, IntPtr pUserData)
         {
-            SDK.DEVICE_NET_INFO_EX deviceData = new SDK.DEVICE_NET_INFO_EX();
-            deviceData = pDevNetInfo;
+            SDK.DEVICE_NET_INFO_EX deviceData = pDevNetInfo;
             // Only IPv4 entries are kept, because FindOutOfRange splits addresses on dots and
             // parses them as decimal octets.
             if (deviceData.iIPVersion == 4)
