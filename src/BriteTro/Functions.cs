@@ -25,7 +25,6 @@ namespace BriteTro
             {
                 string aux;
                 aux = entrada.Substring(entrada.IndexOf(campo));
-                aux.Substring(aux.IndexOf(finalizador));
                 // Example: entrada "a=12;" with campo "a" and finalizador ";" gives start 0+1+1=2,
                 // length 4-0-1-1=2, so the result is "12".
                 return entrada.Substring(entrada.IndexOf(campo) + campo.Length + 1, aux.IndexOf(finalizador) - aux.IndexOf(campo) - campo.Length - 1);
@@ -171,7 +170,7 @@ namespace BriteTro
             {
                 Uri uri = new Uri("http://" + host);
 
-                hostname = string.Format("{0}", uri.Host);
+                hostname = uri.Host;
 
                 // Timeout is 1000 ms. Exceptions such as an unresolvable name, or a host that
                 // doesn't form a URL, count as unreachable.
